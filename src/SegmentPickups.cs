@@ -8,6 +8,7 @@ public class SegmentPickups : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {	
+		CreateTurret();
 	}
 
 	void Init()
