@@ -303,8 +303,8 @@ public class TennisOpponentAI : MonoBehaviour
 
         Debug.Log("trajectoryLengthFactor = " + trajectoryLengthFactor);
 
-        // Once a serve target is set it stays set, so every later shot also aims at it at full
-        // length.
+        // A serve aims at its target at full length; the target is cleared once it is hit, so
+        // later shots are aimed by difficulty.
         if (_serveTarget != null)
         {
             _currentTrajectory.transform.LookAt(_serveTarget.position);
@@ -312,6 +312,7 @@ public class TennisOpponentAI : MonoBehaviour
             // only to one side.
             _currentTrajectory.transform.Rotate(0, Random.Range(-1, 1), 0);
             trajectoryLengthFactor = 1;
+            _serveTarget = null;
         }
         else
         {
