@@ -123,6 +123,7 @@ public class TennisBall : MonoBehaviour
 	public void OnPlayerHitBall(Transform playerHitPoint, BallTrajectory trajectory, float speedMultiplier)
 	{
 		_pointIndex = 0;
+		_ballFlyTime = 0;
 		_action = ActionFlyTrajectory;
 		_trajectory = trajectory;
 		_rigidbody.isKinematic = true;
