@@ -12,7 +12,6 @@ public class CourtScene
 	public TennisBall Ball;
 	public ShadowTennisBall Shadow;
 	public ParticleSystem TrailParticles;
-	public TrailRenderer Trail;
 	public TennisOpponentAI Opponent;
 	public Animation OpponentAnimation;
 	public Transform TargetCube;
@@ -62,9 +61,8 @@ public class CourtScene
 		var shadow = Child(root, "TennisBallShadow", 2.5f, 0f, 12.5f);
 		scene.Shadow = Host.Set(shadow.AddComponent<ShadowTennisBall>(), "TennisBall", ball.transform, "_renderer", shadow.AddComponent<Renderer>());
 		scene.TrailParticles = ball.AddComponent<ParticleSystem>();
-		scene.Trail = ball.AddComponent<TrailRenderer>();
 		scene.Ball = Host.Set(ball.AddComponent<TennisBall>(), "_rigidbody", ball.AddComponent<Rigidbody>(), "_renderer", ballRenderer,
-			"_tennisBallShadow", scene.Shadow, "_trailParticles", scene.TrailParticles, "_trailRenderer", scene.Trail, "_outCube", Child(ball, "OutCube", 2.5f, 1f, 12.5f));
+			"_tennisBallShadow", scene.Shadow, "_trailParticles", scene.TrailParticles, "_trailRenderer", ball.AddComponent<TrailRenderer>(), "_outCube", Child(ball, "OutCube", 2.5f, 1f, 12.5f));
 
 		var serveBall = Child(root, "TennisBallServeContainer", 0f, 0f, 0f);
 		Host.Set(serveBall.AddComponent<TennisBallServeContainer>(), "_ballRenderer", serveBall.AddComponent<Renderer>(),
