@@ -213,7 +213,10 @@ namespace UnityEngine
 		{
 			var component = (T)Activator.CreateInstance(typeof(T), true);
 			Attach(component);
-			(component as MonoBehaviour)?.SetLive(activeInHierarchy);
+			if (activeInHierarchy)
+			{
+				(component as MonoBehaviour)?.SetLive(true);
+			}
 			return component;
 		}
 
