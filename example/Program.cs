@@ -57,5 +57,6 @@ for (var point = 0; point < targets.Length; point++)
 		Console.WriteLine($"               {texts[player * 4].text,-10} {texts[player * 4 + 1].text,6} {texts[player * 4 + 2].text,5} {texts[player * 4 + 3].text,4} {(scene.ServeArrows[player].activeSelf ? "  <" : "")}");
 	}
 	UnityEngine.Object.Destroy(target.gameObject);
-	Host.Run(1f, FrameTime);
+	// A pause between points, long enough for the notice to go.
+	Host.Run(1.5f, FrameTime);
 }
