@@ -34,8 +34,7 @@ public class CourtTests
 		var colours = new string[3];
 		for (var match = 0; match < colours.Length; match++)
 		{
-			var seed = match;
-			Play.NewScene("Game", seed);
+			Play.NewScene("Game", match);
 			GameModel.TennisGameMode = TennisGameMode.Tournament;
 			var scene = CourtScene.Build();
 			Host.Step(Play.Frame);

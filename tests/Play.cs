@@ -70,7 +70,6 @@ static class Play
 		var shot = GameFactory.CreateGameObject("Game/TennisBallPoints/SlicePoints", from);
 		shot.transform.LookAt(toward);
 		shot.transform.localScale = new Vector3(1f, 1f, length);
-		GameModel.PlayerWasLastToServe = true;
 		GameModel.TennisGameState = TennisGameState.BallFlyToPlayer;
 		TennisBall.Instance.transform.position = from;
 		TennisBall.Instance.OnPlayerHitBall(GameModel.Player.transform, shot.GetComponent<BallTrajectory>(), 1f);
