@@ -124,6 +124,18 @@ public class CourtScene
 	}
 
 	/// <summary>
+	/// Starts a point as the match code, which is not among the scripts, would: the opponent on its
+	/// serve spot serves toward the target.
+	/// </summary>
+	public void Serve(Transform spot, Transform target)
+	{
+		Opponent.transform.position = spot.position;
+		GameModel.Player1Lost = false;
+		GameModel.TennisGameState = TennisGameState.OpponentServe;
+		Opponent.SetActionServeToPlayer(target);
+	}
+
+	/// <summary>
 	/// A child of parent, placed at a world position.
 	/// </summary>
 	public static GameObject Child(GameObject parent, string name, float x, float y, float z)

@@ -21,16 +21,11 @@ Host.Run(0.5f, FrameTime);
 var targets = new[] { new Vector3(-2.5f, 0f, -6f), new Vector3(2.5f, 0f, -6f), new Vector3(-7f, 0f, -6f), new Vector3(2.5f, 0f, -6f) };
 for (var point = 0; point < targets.Length; point++)
 {
-	// The match code that sets up each point is not among the scripts: the example puts the
-	// opponent on its serve spot and starts the point.
-	var server = (point % 2 == 0 ? scene.Court.OpponentServePosA : scene.Court.OpponentServePosB).position;
-	scene.Opponent.transform.position = server;
-	GameModel.Player1Lost = false;
-	GameModel.TennisGameState = TennisGameState.OpponentServe;
+	var spot = point % 2 == 0 ? scene.Court.OpponentServePosA : scene.Court.OpponentServePosB;
 	var target = CourtScene.Child(scene.Court.gameObject, "ServeTarget", targets[point].x, targets[point].y, targets[point].z).transform;
 	var score = GameModel.TennisGameScoring;
 	var before = score.PointsPlayer1 + score.PointsPlayer2;
-	scene.Opponent.SetActionServeToPlayer(target);
+	scene.Serve(spot, target);
 
 	var ball = scene.Ball.transform;
 	var rose = false;
@@ -48,7 +43,7 @@ for (var point = 0; point < targets.Length; point++)
 	}
 
 	Console.WriteLine();
-	Console.WriteLine($"== Point {point + 1}: served from {server} toward {target.position}; the ball first came down at {landed}");
+	Console.WriteLine($"== Point {point + 1}: served from {spot.position} toward {target.position}; the ball first came down at {landed}");
 	Console.WriteLine("   notice: " + (notice == "" ? "none" : notice));
 	Console.WriteLine("   scoreboard: name       points games sets serve");
 	for (var player = 0; player < 2; player++)

@@ -18,7 +18,6 @@ public class BallTests
 			// A second serve after a point that physics decided starts its flight anew.
 			for (var serve = 1; serve <= 2; serve++)
 			{
-				GameModel.Player1Lost = false;
 				Play.Serve(scene, -2.5f, -6f);
 				Assert.True(Play.Until(() => body.isKinematic && scene.Ball.transform.position.y > 2f));
 				var start = Time.timeSinceLevelLoad;

@@ -51,14 +51,9 @@ static class Play
 		return marker.transform;
 	}
 
-	/// <summary>
-	/// Starts a point as the example does: the opponent on its serve spot, serving toward x, z.
-	/// </summary>
 	public static void Serve(CourtScene scene, float x, float z)
 	{
-		scene.Opponent.transform.position = scene.Court.OpponentServePosA.position;
-		GameModel.TennisGameState = TennisGameState.OpponentServe;
-		scene.Opponent.SetActionServeToPlayer(Marker(x, z));
+		scene.Serve(scene.Court.OpponentServePosA, Marker(x, z));
 	}
 
 	/// <summary>
