@@ -245,6 +245,7 @@ public class TennisTrainingMachine : MonoBehaviour
             // The integer Random.Range gives -1 or 0 degrees only.
             _currentTrajectory.transform.Rotate(0, Random.Range(-1, 1), 0);
             trajectoryLengthFactor = 1;
+            _serveTarget = null;
         }
         else
         {

@@ -65,7 +65,7 @@ public class OpponentTests
 	}
 
 	[Fact]
-	public void The_training_machine_serves_at_most_every_3_seconds()
+	public void The_training_machine_serves_at_most_every_3_seconds_and_aims_later_shots_anew()
 	{
 		var scene = Play.Court();
 		var machine = Machine(scene);
@@ -74,13 +74,20 @@ public class OpponentTests
 		{
 			GameModel.PlayerWasLastToServe = true;
 			GameModel.TennisGameState = TennisGameState.OpponentServe;
-			machine.SetActionServeToPlayer(Play.Marker(0f, -6f));
+			machine.SetActionServeToPlayer(Play.Marker(-7f, -6f));
 			Assert.True(Play.Until(() => !GameModel.PlayerWasLastToServe));
 			shots.Add(Time.timeSinceLevelLoad);
 			// The ball is parked, so that no landing ends the round before the next request.
 			scene.Ball.Reset();
 		}
 		Assert.True(shots[1] - shots[0] >= 3f);
+
+		// A later rally ball is aimed by difficulty, not wide at the serve target.
+		Host.Run(2f);
+		scene.Ball.transform.position = GameModel.Player.transform.position;
+		ReturnFromPlayer(scene, new Vector3(0f, 0f, 12f), 1.1f);
+		Assert.True(Play.Until(() => GameModel.TennisGameScoring.PointsPlayer2 == 1 || TennisBall.OutOfBounds));
+		Assert.False(TennisBall.OutOfBounds);
 	}
 
 	[Fact]
