@@ -15,9 +15,9 @@ public class ShadowTennisBall : MonoBehaviour
     {
         // Follows the ball on x and z but stays on the court's shadow plane.
         transform.position = new Vector3(TennisBall.position.x, TennisCourtVisuals.Instance.ShadowPosY.position.y, TennisBall.position.z);
-        // The shadow shrinks as the ball rises, for example height 1 gives scale 0.4 and height 5
-        // gives 0; above 5 the scale goes negative.
-        float scaler = (5 - TennisBall.position.y) * 0.1f;
+        // The shadow shrinks as the ball rises, for example height 1 gives scale 0.4; from height 5
+        // up it is 0.
+        float scaler = Mathf.Max(0f, (5 - TennisBall.position.y) * 0.1f);
         transform.localScale = new Vector3(scaler, scaler, scaler);
     }
 
