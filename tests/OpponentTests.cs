@@ -82,7 +82,8 @@ public class OpponentTests
 		}
 		Assert.True(shots[1] - shots[0] >= 3f);
 
-		// A later rally ball is aimed by difficulty, not wide at the serve target.
+		// A later rally ball is aimed by difficulty, not wide at the serve target. The return is
+		// sent 2 s on, so it reaches the machine after its 3 seconds between shots.
 		Host.Run(2f);
 		scene.Ball.transform.position = GameModel.Player.transform.position;
 		ReturnFromPlayer(scene, new Vector3(0f, 0f, 12f), 1.1f);
