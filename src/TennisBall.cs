@@ -31,11 +31,8 @@ public class TennisBall : MonoBehaviour
 	{	
 		Instance = this;
 
-		var a = GameModel.Difficulty;
-		var b = 1f - a;
-
 		// Lower difficulty slows the ball, for example difficulty 0.5 gives 0.75 − 0.1 = 0.65.
-		_speed -= b * 0.2f;
+		_speed -= (1f - GameModel.Difficulty) * 0.2f;
 
 		if (GameModel.BallPassesThroughPlayer)
 		{
