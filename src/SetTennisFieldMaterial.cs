@@ -75,11 +75,11 @@ public class SetTennisFieldMaterial : MonoBehaviour {
 	/// Rerolls until the result differs from the excluded value; with a single material this loop
 	/// never ends.
 	/// </summary>
-	private int GetNewInt(int NotThisDirection)
+	private int GetNewInt(int excludedIndex)
 	{
 		int x = Random.Range(0, _materials.Length);
 
-		while(x == NotThisDirection)
+		while(x == excludedIndex)
 		{
 			x = Random.Range(0, _materials.Length);
 		}
