@@ -34,8 +34,8 @@ public class SettingsPanelUI : MonoBehaviour {
 	void RefreshSettings()
 	{
 		// The order matches BallTrail values 0, 1 and 2.
-		string[] s = {"Ball Trail: Type A", "Ball Trail: Type B", "Ball Trail: Off"};
-		_textBallTrail.text = s[GameModel.BallTrail];
+		string[] trailTexts = {"Ball Trail: Type A", "Ball Trail: Type B", "Ball Trail: Off"};
+		_textBallTrail.text = trailTexts[GameModel.BallTrail];
 		_toggleBirdEnabled.isOn = GameModel.BirdEnabled;
 		_toggleBallPassThroughPlayer.isOn = GameModel.BallPassesThroughPlayer;
 	}
