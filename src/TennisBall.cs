@@ -109,7 +109,7 @@ public class TennisBall : MonoBehaviour
 		// Ball bounce SoundsController
 		_playedBounceSound = false;
 
-		_outCube.gameObject.SetActive(false);
+		_outCube.SetActive(false);
 	}
 
 	void Update () 
