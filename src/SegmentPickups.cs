@@ -20,7 +20,7 @@ public class SegmentPickups : MonoBehaviour {
 		// Picks one of the configured positions for x and y; z is then rerolled in the range 4.5
 		// to 14, so the chosen transform's own z is discarded.
 		int idx = Random.Range(0, _pickupPositions.Length);
-		Vector3 pos = _pickupPositions[idx].transform.position;
+		Vector3 pos = _pickupPositions[idx].position;
 		pos.z = Random.Range(4.5f, 14f);
 
 		if (_maxZTransform != null)
