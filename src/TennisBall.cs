@@ -106,7 +106,7 @@ public class TennisBall : MonoBehaviour
 
 		_ballHasBounced = false;
 
-		// Ball bounce SoundsController
+		// Ball bounce sound
 		_playedBounceSound = false;
 
 		_outCube.SetActive(false);
@@ -134,7 +134,7 @@ public class TennisBall : MonoBehaviour
 
 		SetSpeedMultiplier(speedMultiplier);
 
-		// Ball bounce SoundsController
+		// Ball bounce sound
 		_playedBounceSound = false;
 	}
 
@@ -278,7 +278,7 @@ public class TennisBall : MonoBehaviour
 
 			_pointIndex++;
 
-			// Ball bounce SoundsController
+			// Ball bounce sound
 			if (_pointIndex >= _trajectory.PointOfFirstBounce - 2 && !_playedBounceSound)
 			{
 				GameModel.SoundsController.PlayTennisBallBounce();
